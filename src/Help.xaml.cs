@@ -1,11 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media;
-using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
-using Microsoft.Phone.Shell;
-using NoteTime.Resources;
 
 namespace NoteTime
 {
