@@ -461,6 +461,7 @@ namespace NoteTime
                 // myDispatcherTimer exists only after GO. "STOP" is shown only after GO, so it is
                 // set by then.
                 myDispatcherTimer.Stop();
+                setbuttons(false);
                 setupButton.IsEnabled = true;
                 GoButton.IsEnabled = true;
                 progressBar1.Value = App.myContextObject.timeSetting;
