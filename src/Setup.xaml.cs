@@ -50,8 +50,8 @@ namespace NoteTime
                 // Setting these values raises the ValueChanged and Checked handlers, which write
                 // the same values straight back into App.myContextObject.
                 TimeSetting.Value = (double)App.myContextObject.timeSetting;
-                MinValue.Value = App.myContextObject.MinValue;
                 MaxValue.Value = App.myContextObject.MaxValue;
+                MinValue.Value = App.myContextObject.MinValue;
                 ShowHint.IsChecked = App.myContextObject.hint;
                 SoundOn.IsChecked = App.myContextObject.sound;
             }
@@ -287,20 +287,19 @@ namespace NoteTime
         }
 
         /// <summary>
-        /// The values are set before the limits. When coming from Bass Clef, MaxValue is still
-        /// capped at 26, so 44 may be clamped to 26, depending on how the control clamps.
+        /// Treble Clef allows notes 19 to 44; the limits come first so the values fit.
         /// </summary>
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
             IsolatedStorageSettings.ApplicationSettings["GameType"] = 1;
             App.myContextObject.GameType = 1;
             radListPicker.IsPopupOpen = false;
-            MinValue.Value = 19;
-            MaxValue.Value = 44;
             MinValue.MaxValue = 44;
             MinValue.MinValue = 19;
             MaxValue.MaxValue = 44;
             MaxValue.MinValue = 19;
+            MinValue.Value = 19;
+            MaxValue.Value = 44;
         }
 
         /// <summary>
