@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media.Imaging;
 using PhoneHost;
 using Xunit;
 
@@ -41,6 +42,22 @@ namespace NoteTime.Tests
             Assert.False(page.A.IsEnabled);
             Assert.True(page.GoButton.IsEnabled);
             Assert.Equal("Setup", page.setupButton.Content);
+        }
+
+        [Fact]
+        public void TappingTheStaffSwapsTheFullAndTheInvertedStaff()
+        {
+            Phone.Clean();
+            MainPage page = Phone.Open();
+
+            string[] shown = Enumerable.Range(0, 3).Select(_ =>
+            {
+                Host.Tap(page.StaffImage);
+                return ((BitmapImage)page.StaffImage.Source).UriSource.OriginalString;
+            }).ToArray();
+
+            Assert.Equal(shown[0], shown[2]);
+            Assert.Equal(new[] { "Images/FullStaff.png", "Images/InvertedFullStaff.png" }, shown.Take(2).OrderBy(s => s));
         }
 
         /// <summary>The note still on screen at time-out counts only if it came with 5 seconds or more left.</summary>
