@@ -2,7 +2,7 @@ namespace NoteTime
 {
     /// <summary>
     /// What the pages hand each other: the settings of the next round and the score of the last.
-    /// The defaults are MainPage's own.
+    /// The defaults are MainPage's own; a new player starts with the hint on.
     /// </summary>
     public class ContextObject
     {

@@ -50,6 +50,7 @@ namespace Microsoft.Phone.Controls
         /// <summary>The phone's Back key; with nothing to go back to it throws.</summary>
         public void GoBack()
         {
+            if (backStack.Count == 0) throw new InvalidOperationException("Nothing to go back to: on the phone, Back here closes the app");
             (PhoneApplicationPage page, Uri uri) = backStack.Pop();
             ((PhoneApplicationPage)Content).OnNavigatedFrom(new NavigationEventArgs(uri));
             Show(page, uri);
