@@ -43,15 +43,7 @@ namespace System.Windows.Input
 
 namespace System.Windows.Navigation
 {
-    public class NavigationEventArgs : EventArgs
-    {
-        public NavigationEventArgs(Uri uri)
-        {
-            Uri = uri;
-        }
-
-        public Uri Uri { get; }
-    }
+    public class NavigationEventArgs : EventArgs { }
 
     /// <summary>A page's navigation: its frame's.</summary>
     public sealed class NavigationService

@@ -40,7 +40,7 @@ namespace Microsoft.Phone.Controls
             page.NavigationService = navigationService;
             if (Content is PhoneApplicationPage left)
             {
-                left.OnNavigatedFrom(new NavigationEventArgs(source));
+                left.OnNavigatedFrom(new NavigationEventArgs());
                 backStack.Push((left, CurrentSource));
             }
             Show(page, source);
@@ -52,7 +52,7 @@ namespace Microsoft.Phone.Controls
         {
             if (backStack.Count == 0) throw new InvalidOperationException("Nothing to go back to: on the phone, Back here closes the app");
             (PhoneApplicationPage page, Uri uri) = backStack.Pop();
-            ((PhoneApplicationPage)Content).OnNavigatedFrom(new NavigationEventArgs(uri));
+            ((PhoneApplicationPage)Content).OnNavigatedFrom(new NavigationEventArgs());
             Show(page, uri);
         }
 
@@ -60,7 +60,7 @@ namespace Microsoft.Phone.Controls
         {
             Content = page;
             CurrentSource = uri;
-            page.OnNavigatedTo(new NavigationEventArgs(uri));
+            page.OnNavigatedTo(new NavigationEventArgs());
         }
     }
 
@@ -104,7 +104,6 @@ namespace Microsoft.Phone.Controls
 
     public class DragDeltaGestureEventArgs : EventArgs
     {
-        public double HorizontalChange { get; internal set; }
         public double VerticalChange { get; internal set; }
     }
 }

@@ -6,13 +6,11 @@ namespace Telerik.Windows.Controls
 {
     public class ValueChangedEventArgs<T> : EventArgs
     {
-        public ValueChangedEventArgs(T oldValue, T newValue)
+        public ValueChangedEventArgs(T newValue)
         {
-            OldValue = oldValue;
             NewValue = newValue;
         }
 
-        public T OldValue { get; }
         public T NewValue { get; }
     }
 
@@ -50,7 +48,7 @@ namespace Telerik.Windows.Controls
         {
             double old = value;
             value = Math.Max(minValue, Math.Min(maxValue, requested));
-            if (value != old) ValueChanged?.Invoke(this, new ValueChangedEventArgs<double>(old, value));
+            if (value != old) ValueChanged?.Invoke(this, new ValueChangedEventArgs<double>(value));
         }
     }
 
