@@ -2,6 +2,8 @@ using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.IO.IsolatedStorage;
+using System.Windows.Controls;
+using System.Windows.Media.Imaging;
 using System.Xml.Serialization;
 using PhoneHost;
 using Xunit;
@@ -28,6 +30,10 @@ namespace NoteTime.Tests
             App.RootFrame.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
             return (MainPage)Host.Page;
         }
+
+        public static string Staff(MainPage page) => ((BitmapImage)page.StaffImage.Source).UriSource.OriginalString;
+
+        public static Button[] AnswerButtons(MainPage page) => new[] { page.A, page.B, page.C, page.D, page.E, page.F, page.G };
 
         public static T Tap<T>(string nameOrText)
         {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media.Imaging;
 using PhoneHost;
 using Xunit;
 
@@ -53,7 +52,7 @@ namespace NoteTime.Tests
             string[] shown = Enumerable.Range(0, 3).Select(_ =>
             {
                 Host.Tap(page.StaffImage);
-                return ((BitmapImage)page.StaffImage.Source).UriSource.OriginalString;
+                return Phone.Staff(page);
             }).ToArray();
 
             Assert.Equal(shown[0], shown[2]);
@@ -91,7 +90,7 @@ namespace NoteTime.Tests
             Host.Wait(200);
 
             Assert.Same(page, Host.Page);
-            Assert.All(new[] { page.A, page.B, page.C, page.D, page.E, page.F, page.G }, b => Assert.False(b.IsEnabled));
+            Assert.All(Phone.AnswerButtons(page), b => Assert.False(b.IsEnabled));
             Assert.Equal((120.0, 120.0), (page.progressBar1.Value, page.progressBar1.Maximum));
             Assert.True(page.GoButton.IsEnabled);
             Assert.Equal("Setup", page.setupButton.Content);

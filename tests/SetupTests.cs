@@ -2,7 +2,6 @@ using System;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows;
-using System.Windows.Media.Imaging;
 using PhoneHost;
 using Telerik.Windows.Controls;
 using Xunit;
@@ -12,8 +11,6 @@ namespace NoteTime.Tests
     public class SetupTests
     {
         static (double, double, double) Range(RadNumericUpDown box) => (box.Value, box.MinValue, box.MaxValue);
-
-        static string Staff(MainPage page) => ((BitmapImage)page.StaffImage.Source).UriSource.OriginalString;
 
         static void PickGameType(string text)
         {
@@ -33,7 +30,7 @@ namespace NoteTime.Tests
             Phone.Tap<Setup>("Sound");
             Phone.Tap<MainPage>("Back");
 
-            Assert.Equal("Images/NewBassStaff.png", Staff(page));
+            Assert.Equal("Images/NewBassStaff.png", Phone.Staff(page));
             Phone.Tap<MainPage>("GO");
             Assert.Equal(30, page.progressBar1.Maximum);
             Assert.Equal(Visibility.Collapsed, page.NoteDisplay.Visibility);
@@ -46,7 +43,7 @@ namespace NoteTime.Tests
             Assert.Equal((30.0, 12.0, 26.0), (setup.TimeSetting.Value, setup.MinValue.Value, setup.MaxValue.Value));
             Assert.Equal((false, true), (setup.ShowHint.IsChecked, setup.SoundOn.IsChecked));
             Host.Back();
-            Assert.Equal("Images/NewBassStaff.png", Staff((MainPage)Host.Page));
+            Assert.Equal("Images/NewBassStaff.png", Phone.Staff((MainPage)Host.Page));
             Assert.Equal((30, 12, 26, false, true), (App.myContextObject.timeSetting, App.myContextObject.MinValue,
                 App.myContextObject.MaxValue, App.myContextObject.hint, App.myContextObject.sound));
         }

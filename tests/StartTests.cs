@@ -2,7 +2,6 @@ using System;
 using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Windows.Controls;
-using System.Windows.Media.Imaging;
 using Xunit;
 
 namespace NoteTime.Tests
@@ -23,9 +22,9 @@ namespace NoteTime.Tests
             MainPage page = Phone.Open();
 
             Assert.Equal("NOTE TIME - Ann", page.ApplicationTitle.Text);
-            Assert.All(new[] { page.A, page.B, page.C, page.D, page.E, page.F, page.G }, b => Assert.False(b.IsEnabled));
+            Assert.All(Phone.AnswerButtons(page), b => Assert.False(b.IsEnabled));
             Assert.Equal((30, 20, 40, 1), (App.myContextObject.timeSetting, App.myContextObject.MinValue, App.myContextObject.MaxValue, App.myContextObject.GameType));
-            Assert.Equal("Images/NewTrebbleStaff.png", ((BitmapImage)page.StaffImage.Source).UriSource.OriginalString);
+            Assert.Equal("Images/NewTrebbleStaff.png", Phone.Staff(page));
             Phone.Tap<MainPage>("GO");
             Assert.Equal(30, page.progressBar1.Maximum);
         }
