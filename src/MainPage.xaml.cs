@@ -76,6 +76,7 @@ namespace NoteTime
             // The wrong-answer sound is loaded once and replayed from the answer handlers.
             stream = TitleContainer.OpenStream("WoodFinal.wav");
             effect = SoundEffect.FromStream(stream);
+            stream.Close();
 
             // XNA audio needs FrameworkDispatcher.Update pumped when hosted in Silverlight, or
             // SoundEffect.Play may not work.
@@ -113,7 +114,7 @@ namespace NoteTime
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(ObservableCollection<playerStats>));
 
-                IsolatedStorageFile myFile = IsolatedStorageFile.GetUserStoreForApplication();
+                using IsolatedStorageFile myFile = IsolatedStorageFile.GetUserStoreForApplication();
 
                 // Stats are stored per month, year and user, for example "3_2012_Sam_Stats.xml". A
                 // new month starts with no file, so defaults apply.
@@ -291,10 +292,8 @@ namespace NoteTime
 
             numberGenerated++;
            
-            // Because the upper bound is exclusive, maxNote is reached only when a repeat is
-            // bumped up. For example, with a range of 1..52, a draw of 51 right after 51 becomes
-            // 52.
-            int num = Utils.RndGen(minNote, maxNote);
+            // RndGen excludes its upper bound, so maxNote + 1 lets maxNote itself be drawn.
+            int num = Utils.RndGen(minNote, maxNote + 1);
             // A repeat moves one step, down if at maxNote, otherwise up. For example, last 20 and
             // a new draw of 20 gives 21. The step can land outside the range a staff handles.
             if (lastGenNum == num)
@@ -306,9 +305,9 @@ namespace NoteTime
             }
             lastGenNum = num;
 
-            // Only game types 0 to 2 place a note. Any other type leaves the previous note and
-            // answer in place.
-            if (App.myContextObject.GameType == 0)
+            // Alto (3) draws from the full 1..52, as the grand staff does, so it places its note
+            // the same way.
+            if (App.myContextObject.GameType == 0 || App.myContextObject.GameType == 3)
             {
                 fineTune = -2;
                 GeneratePianoNote(num);

@@ -95,7 +95,7 @@ namespace NoteTime
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(ObservableCollection<playerStats>));
-                IsolatedStorageFile isolatedStore = IsolatedStorageFile.GetUserStoreForApplication();
+                using IsolatedStorageFile isolatedStore = IsolatedStorageFile.GetUserStoreForApplication();
 
                 // The file name holds month, year and user, e.g. "3_2012_Ann_Stats.xml", so a new
                 // month starts with no results and the page falls back to stored settings.
@@ -319,14 +319,18 @@ namespace NoteTime
         }
 
         /// <summary>
-        /// Only the values change here and the previous limits stay in place, so 12 to 26 may be
-        /// clamped by them.
+        /// The limits go back to the page's own 1 to 52 first, so the previous clef's limits do
+        /// not clamp 12 to 26.
         /// </summary>
         private void Button_Click_3(object sender, RoutedEventArgs e)
         {
             IsolatedStorageSettings.ApplicationSettings["GameType"] = 3;
             App.myContextObject.GameType = 3;
             radListPicker.IsPopupOpen = false;
+            MinValue.MaxValue = 52;
+            MinValue.MinValue = 1;
+            MaxValue.MaxValue = 52;
+            MaxValue.MinValue = 1;
             MinValue.Value = 12;
             MaxValue.Value = 26;
         }

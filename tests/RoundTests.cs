@@ -17,10 +17,13 @@ namespace NoteTime.Tests
 
         static string Wrong(MainPage page) => Letters.First(l => l != Shown(page));
 
-        [Fact]
-        public void ARoundIsScoredAndKept()
+        [Theory]
+        [InlineData(0, "Grand Staff")]
+        [InlineData(3, "Other")]
+        public void ARoundIsScoredAndKept(int gameType, string gameTypeText)
         {
             Phone.Clean();
+            App.myContextObject.GameType = gameType;
             MainPage page = Phone.Open();
 
             Phone.Tap<MainPage>("GO");
@@ -33,7 +36,7 @@ namespace NoteTime.Tests
             YourScore score = (YourScore)Host.Page;
             Assert.Equal("1 out of 3", score.ScoreText.Text);
             playerStats round = Phone.ReadRounds(DateTime.Now, "").Single();
-            Assert.Equal(("Grand Staff", 120, 1, 52, 1, 3, true, false),
+            Assert.Equal((gameTypeText, 120, 1, 52, 1, 3, true, false),
                 (round.gameType, round.seconds, round.min, round.max, round.correctlyAnsweredCount, round.generatedCount, round.hintOn, round.soundOn));
 
             Host.Back();

@@ -81,12 +81,12 @@ namespace NoteTime.Tests
             Assert.Equal((19.0, 19.0, 44.0), Range(setup.MinValue));
             Assert.Equal((44.0, 19.0, 44.0), Range(setup.MaxValue));
             Assert.Equal(1, App.myContextObject.GameType);
-            PickGameType("Grand Staff");
-            Assert.Equal((1.0, 1.0, 52.0), Range(setup.MinValue));
-            Assert.Equal((52.0, 1.0, 52.0), Range(setup.MaxValue));
             PickGameType("Other");
             Assert.Equal((3, 12, 26), (App.myContextObject.GameType, App.myContextObject.MinValue, App.myContextObject.MaxValue));
             Assert.Equal(3, IsolatedStorageSettings.ApplicationSettings["GameType"]);
+            PickGameType("Grand Staff");
+            Assert.Equal((1.0, 1.0, 52.0), Range(setup.MinValue));
+            Assert.Equal((52.0, 1.0, 52.0), Range(setup.MaxValue));
         }
 
         [Fact]
