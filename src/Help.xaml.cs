@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media;
 using Microsoft.Phone.Controls;
 
 namespace NoteTime
@@ -16,9 +15,7 @@ namespace NoteTime
         }
 
 
-        double initialAngle;
         double initialScale;
-        double initialX;
         
         /// <summary>
         /// Remembers the scale when the pinch starts, because DistanceRatio is relative to the
@@ -50,7 +47,6 @@ namespace NoteTime
         private void GestureListener_DragDelta(object sender, DragDeltaGestureEventArgs e)
         {
             Image source = sender as Image;
-            TranslateTransform xform = source.RenderTransform as TranslateTransform;
             try
             {
                 source.Margin = new Thickness(0, source.Margin.Top+ e.VerticalChange,0,0);

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media;
 using Microsoft.Phone.Controls;
 
 namespace NoteTime
@@ -15,13 +14,11 @@ namespace NoteTime
             InitializeComponent();
         }
 
-        double initialAngle;
         /// <summary>
         /// Shared by all three pinch handlers; this is correct only while one pinch runs at a time,
         /// since each start overwrites it.
         /// </summary>
         double initialScale;
-        double initialX;
 
         /// <summary>
         /// The scale is captured at pinch start because DistanceRatio is relative to it; X and Y
@@ -74,7 +71,6 @@ namespace NoteTime
         private void GestureListener_DragDelta(object sender, DragDeltaGestureEventArgs e)
         {
             Image source = sender as Image;
-            TranslateTransform xform = source.RenderTransform as TranslateTransform;
 
             try
             {
