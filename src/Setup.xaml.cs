@@ -49,7 +49,7 @@ namespace NoteTime
 
                 // Setting these values raises the ValueChanged and Checked handlers, which write
                 // the same values straight back into App.myContextObject.
-                TimeSetting.Value = (double)App.myContextObject.timeSetting;
+                TimeSetting.Value = App.myContextObject.timeSetting;
                 MaxValue.Value = App.myContextObject.MaxValue;
                 MinValue.Value = App.myContextObject.MinValue;
                 ShowHint.IsChecked = App.myContextObject.hint;
@@ -74,7 +74,7 @@ namespace NoteTime
                 ShowHint.IsChecked = true;
             else ShowHint.IsChecked = false;
             SoundOn.IsChecked = App.myContextObject.sound;
-            TimeSetting.Value = (double)App.myContextObject.timeSetting;
+            TimeSetting.Value = App.myContextObject.timeSetting;
 
 
             // Each picker bounds the other so the lowest note cannot pass the highest; this must
@@ -157,9 +157,9 @@ namespace NoteTime
                                 MaxValue.MinValue = 12;
                             }
 
-                            TimeSetting.Value = (double)myCollection2[0].seconds;
-                            MinValue.Value = Convert.ToInt16(myCollection2[0].min);
-                            MaxValue.Value = Convert.ToInt16(myCollection2[0].max);
+                            TimeSetting.Value = myCollection2[0].seconds;
+                            MinValue.Value = myCollection2[0].min;
+                            MaxValue.Value = myCollection2[0].max;
                             ShowHint.IsChecked = myCollection2[0].hintOn;
                             SoundOn.IsChecked = myCollection2[0].soundOn;
                             App.myContextObject.userName = myCollection2[0].userName;
