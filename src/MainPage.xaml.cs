@@ -114,17 +114,17 @@ namespace NoteTime
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(ObservableCollection<playerStats>));
 
-                using IsolatedStorageFile myFile = IsolatedStorageFile.GetUserStoreForApplication();
+                using IsolatedStorageFile appStorage = IsolatedStorageFile.GetUserStoreForApplication();
 
                 // Stats are stored per month, year and user, for example "3_2012_Sam_Stats.xml". A
                 // new month starts with no file, so defaults apply.
-                string monthyears = DateTime.Now.Month.ToString() + "_" + DateTime.Now.Year.ToString() + "_" + IsolatedStorageSettings.ApplicationSettings["UserName"].ToString() + "_";
-                IsolatedStorageFileStream x = myFile.OpenFile(monthyears + "Stats.xml", FileMode.Open);
+                string fileName = DateTime.Now.Month.ToString() + "_" + DateTime.Now.Year.ToString() + "_" + IsolatedStorageSettings.ApplicationSettings["UserName"].ToString() + "_";
+                IsolatedStorageFileStream rStream = appStorage.OpenFile(fileName + "Stats.xml", FileMode.Open);
 
                 try
                 {
 
-                    myCollection = (ObservableCollection<playerStats>)serializer.Deserialize(x);
+                    myCollection = (ObservableCollection<playerStats>)serializer.Deserialize(rStream);
                     ObservableCollection<playerStats> sortedCollection = new ObservableCollection<playerStats>();
                     // Newest entry first, so index 0 holds the most recently saved settings.
                     foreach (playerStats stat in myCollection.OrderByDescending(X => X.dateTime))
@@ -160,14 +160,14 @@ namespace NoteTime
                     }
                 }
 
-                catch (Exception ex)
+                catch (Exception)
                 {
                     return;
                 }
                 finally
                 {
-                    x.Close();
-                    myFile.Dispose();
+                    rStream.Close();
+                    appStorage.Dispose();
                 }
             }
             catch
@@ -497,7 +497,7 @@ namespace NoteTime
         /// Removes one second per tick. The bar starts at a whole number of seconds, so it hits
         /// exactly 0.
         /// </summary>
-        public void Each_Tick(object o, EventArgs sender)
+        public void Each_Tick(object sender, EventArgs e)
         {
             progressBar1.Value = progressBar1.Value - 1;
             if (progressBar1.Value == 0)

@@ -99,38 +99,38 @@ namespace NoteTime
 
                 // The file name holds month, year and user, e.g. "3_2012_Ann_Stats.xml", so a new
                 // month starts with no results and the page falls back to stored settings.
-                string isoValue= DateTime.Now.Month.ToString() + "_" + DateTime.Now.Year.ToString() + "_" + IsolatedStorageSettings.ApplicationSettings["UserName"].ToString()+"_";
+                string fileName= DateTime.Now.Month.ToString() + "_" + DateTime.Now.Year.ToString() + "_" + IsolatedStorageSettings.ApplicationSettings["UserName"].ToString()+"_";
                 // OpenOrCreate creates an empty file when none exists, and deserializing it
                 // throws, which the inner catch absorbs.
-                IsolatedStorageFileStream stream = isolatedStore.OpenFile(isoValue + "Stats.xml", FileMode.OpenOrCreate);
+                IsolatedStorageFileStream stream = isolatedStore.OpenFile(fileName + "Stats.xml", FileMode.OpenOrCreate);
                 try
                 {
                     myCollection = (ObservableCollection<playerStats>)serializer.Deserialize(stream);
 
                     
 
-                    ObservableCollection<playerStats> myCollection2 = new ObservableCollection<playerStats>();
+                    ObservableCollection<playerStats> sortedCollection = new ObservableCollection<playerStats>();
 
                     // Newest first, so index 0 is the latest result.
                     foreach (playerStats p in myCollection.OrderByDescending(x => x.dateTime ))
-                        myCollection2.Add(p);
+                        sortedCollection.Add(p);
 
                     try
                     {
-                        if (myCollection2.Count > 0)
+                        if (sortedCollection.Count > 0)
                         {
                             
-                            App.myContextObject.MinValue = myCollection2[0].min;
-                            App.myContextObject.MaxValue = myCollection2[0].max;
-                            App.myContextObject.hint = myCollection2[0].hintOn;
-                            App.myContextObject.sound = myCollection2[0].soundOn;
-                            App.myContextObject.timeSetting = myCollection2[0].seconds;
+                            App.myContextObject.MinValue = sortedCollection[0].min;
+                            App.myContextObject.MaxValue = sortedCollection[0].max;
+                            App.myContextObject.hint = sortedCollection[0].hintOn;
+                            App.myContextObject.sound = sortedCollection[0].soundOn;
+                            App.myContextObject.timeSetting = sortedCollection[0].seconds;
 
 
                             // The range limits are set before the values below, so the values are
                             // bounded by the new clef's range. An unmatched game type leaves
                             // GameType and the limits unchanged.
-                            if (myCollection2[0].gameType == "Grand Staff")
+                            if (sortedCollection[0].gameType == "Grand Staff")
                             {
                                 App.myContextObject.GameType = 0;
                                 MinValue.MaxValue = 52;
@@ -139,7 +139,7 @@ namespace NoteTime
                                 MaxValue.MinValue = 1;
                             }
 
-                            if (myCollection2[0].gameType == "Treble Clef")
+                            if (sortedCollection[0].gameType == "Treble Clef")
                             {
                                 App.myContextObject.GameType = 1;
                                 MinValue.MaxValue = 44;
@@ -148,7 +148,7 @@ namespace NoteTime
                                 MaxValue.MinValue = 19;
                             }
 
-                            if (myCollection2[0].gameType == "Bass Clef")
+                            if (sortedCollection[0].gameType == "Bass Clef")
                             {
                                 App.myContextObject.GameType = 2;
                                 MinValue.MaxValue = 26;
@@ -157,12 +157,12 @@ namespace NoteTime
                                 MaxValue.MinValue = 12;
                             }
 
-                            TimeSetting.Value = myCollection2[0].seconds;
-                            MinValue.Value = myCollection2[0].min;
-                            MaxValue.Value = myCollection2[0].max;
-                            ShowHint.IsChecked = myCollection2[0].hintOn;
-                            SoundOn.IsChecked = myCollection2[0].soundOn;
-                            App.myContextObject.userName = myCollection2[0].userName;
+                            TimeSetting.Value = sortedCollection[0].seconds;
+                            MinValue.Value = sortedCollection[0].min;
+                            MaxValue.Value = sortedCollection[0].max;
+                            ShowHint.IsChecked = sortedCollection[0].hintOn;
+                            SoundOn.IsChecked = sortedCollection[0].soundOn;
+                            App.myContextObject.userName = sortedCollection[0].userName;
 
 
                         }

@@ -16,7 +16,7 @@ namespace NoteTime
         /// </summary>
         string username;
         DateTime date;
-        int timeLeft;
+        int timeSetting;
         int minimum;
         int maximum;
         string gametype;
@@ -58,11 +58,11 @@ namespace NoteTime
         {
             get
             {
-                return timeLeft;
+                return timeSetting;
             }
             set
             {
-                timeLeft = value;
+                timeSetting = value;
             }
         }
 
